@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TestScene : MonoBehaviour {
+	public void Main () {
+		
+	}
+}
