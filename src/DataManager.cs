@@ -19,6 +19,7 @@ public class DataManager : MonoBehaviour {
 		else
 		{
 			player = new PlayerProfile();
+			musicConfig = new MusicConfig();
 			dataPath = Path.Combine(Application.persistentDataPath, "Data");
 			DontDestroyOnLoad(transform.gameObject);
 		}

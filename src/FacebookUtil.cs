@@ -128,6 +128,9 @@ public class FacebookUtil : MonoBehaviour {
 	}
 	
 	public virtual void PurchaseItem(string itemId, Boo.Lang.ICallable succeededCallback, object failedCallback){
+		purchaseSucceeded = succeededCallback;
+		purchaseFailed = (Boo.Lang.ICallable)failedCallback;
+		Billing.purchase(gameObject.name, itemId);
 	}
 	
 	private void PostToWall() {
@@ -166,6 +169,10 @@ public class FacebookUtil : MonoBehaviour {
 
 	
 	private void PurchaseHandler(string data) {
+		if (data == "purchased")
+			purchaseSucceeded.Call(new object[0]);
+		else
+			purchaseFailed.Call(new object[] { data });
 	}
 	
 	//Login
