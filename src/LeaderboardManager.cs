@@ -51,6 +51,7 @@ public class LeaderboardManager : MonoBehaviour
 		dataManager.player.HaveBuySet2 = "true";
 		dataManager.SaveProfile();
 		PlayerPrefs.SetInt("loginFacebook", 1);
+		facebookUtil.PostStartGame();
 		if (openSet2)
 			menuManager.SelectPack2();
 		else
