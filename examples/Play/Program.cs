@@ -37,8 +37,12 @@ public static class Program
 		switch (words[0])
 		{
 			case "wait":
+				// a few real milliseconds a frame, so that the network's answers arrive as the game runs
 				for (float t = 0; t < float.Parse(words[1]); t += FrameTime)
+				{
 					Engine.Frame(FrameTime);
+					System.Threading.Thread.Sleep(5);
+				}
 				return;
 			case "key":
 				Engine.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
