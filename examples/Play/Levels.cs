@@ -145,8 +145,9 @@ public static class Levels
 	static void Stage(int n)
 	{
 		GameObject logic = Obj("Logic");
-		Add<StageInOut>(logic).blackscreen = Gui("BlackScreen", 0.5f, 0.5f, 1, "black");
-		GameObject.Find("BlackScreen").guiTexture.color = new Color(0, 0, 0, 0);
+		GameObject blackscreen = Gui("BlackScreen", 0.5f, 0.5f, 1, "black");
+		blackscreen.guiTexture.color = new Color(0, 0, 0, 0);
+		Add<StageInOut>(logic).blackscreen = blackscreen;
 		Add<MusicList>(logic).musicList = new AudioClip[] { Clip("song" + n) };
 		Add<AudioSource>(logic);
 		string[] animationSet = { "idle", "dance1", "dance2", "dance3" };
