@@ -238,7 +238,6 @@ namespace UnityEngine
 		public Animation animation { get { return gameObject.animation; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Transform : Component
@@ -361,7 +360,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public float weight, time;
+		public float weight;
 		public bool enabled;
 		public WrapMode wrapMode;
 	}
@@ -384,7 +383,7 @@ namespace UnityEngine
 		}
 
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
-		public void Rewind(string name) { this[name].time = 0; }
+		public void Rewind(string name) {}
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
@@ -486,7 +485,7 @@ namespace UnityEngine
 		}
 
 		// calls a message as Unity does: public or private, with or without its parameter
-		internal static object Send(Component c, string name, object arg = null)
+		internal static void Send(Component c, string name, object arg = null)
 		{
 			string key = c.GetType().FullName + "." + name;
 			MethodInfo m;
@@ -494,7 +493,7 @@ namespace UnityEngine
 				methods[key] = m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
 			if (m == null)
-				return null;
+				return;
 			object result = null;
 			try
 			{
@@ -506,7 +505,6 @@ namespace UnityEngine
 			}
 			if (result is IEnumerator && c is MonoBehaviour)
 				((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
-			return result;
 		}
 
 		internal static void Step(Coroutine co)
