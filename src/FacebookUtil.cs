@@ -143,8 +143,11 @@ public class FacebookUtil : MonoBehaviour {
 	
 	private void MeHandler(string error , object data) {
 		Hashtable dict = data as Hashtable;
-		meId = (string)dict["id"];
-		meName = (string)dict["name"];
+		if (dict != null)
+		{
+			meId = (string)dict["id"];
+			meName = (string)dict["name"];
+		}
 		Debug.Log("Done GetMe FacebookUtil");
 		GetFriends();
 	}
@@ -158,10 +161,13 @@ public class FacebookUtil : MonoBehaviour {
 		friendNames.Clear();
 		Debug.Log("Done GetFriends FacebookUtil");
 		Hashtable dict = data as Hashtable;
-		ArrayList friendArray = dict["data"] as ArrayList;
-		foreach (Hashtable friend in friendArray) {
-			friendIds.Add(friend["id"]);
-			friendNames.Add(friend["name"]);
+		if (dict != null)
+		{
+			ArrayList friendArray = dict["data"] as ArrayList;
+			foreach (Hashtable friend in friendArray) {
+				friendIds.Add(friend["id"]);
+				friendNames.Add(friend["name"]);
+			}
 		}
 		meAndFriendCallback.Call(new object[0]);
 		meAndFriendReady = true;

@@ -39,10 +39,11 @@ public class TitleLogic : MonoBehaviour {
 		}
 		else if (Time.time - startCameraTime < 5)
 		{
-			Camera.mainCamera.transform.position = marker3.transform.position;
 			if (!haveZoomed)
 			{
+				Camera.mainCamera.transform.position = marker3.transform.position;
 				iTween.MoveTo(GameObject.Find("Main Camera"), iTween .Hash(new object[]{"position", marker4.transform.position, "time", (int)(2), "easetype", "easeOutQuad"}));
+				haveZoomed = true;
 			}
 		}
 		else if (Time.time - startCameraTime < 5.5f)

@@ -2,7 +2,8 @@
 // billing. There is no Facebook, ad network, stats service or store here.
 // Facebook: sign-in succeeds as the local users of the setting FACEBOOK_USERS, "id:name,id:name…", the first
 // the player and the rest friends (by default "100001:Player"; set but empty, the sign-in fails). Posts are
-// logged. Its answers come on the next frame, as the plug-in's do. Ads and stats calls are logged.
+// logged. Its answers come on the next frame, as the plug-in's do; with no account, graph requests fail.
+// Ads and stats calls are logged.
 // Billing answers unpaid; only a test's own call may set answerPaid.
 using System;
 using System.Collections;
@@ -58,12 +59,22 @@ namespace Prime31
 
 		public void graphRequest(string path, HTTPVerb verb, Dictionary<string, object> parameters, Action<string, object> completion)
 		{
-			Engine.Later(() => completion(null, User(Users()[0])));
+			Engine.Later(() => Answer(completion, users => User(users[0])));
 		}
 
 		public void getFriends(Action<string, object> completion)
 		{
-			Engine.Later(() => completion(null, new Hashtable { { "data", new ArrayList(Users().Skip(1).Select(User).ToArray()) } }));
+			Engine.Later(() => Answer(completion, users => new Hashtable { { "data", new ArrayList(users.Skip(1).Select(User).ToArray()) } }));
+		}
+
+		// with no account, a request fails with an error and no data
+		private static void Answer(Action<string, object> completion, Func<string[][], object> data)
+		{
+			string[][] users = Users();
+			if (users.Length == 0)
+				completion("no Facebook account on this machine", null);
+			else
+				completion(null, data(users));
 		}
 
 		public void postMessageWithLinkAndLinkToImage(string message, string link, string linkName, string linkToImage, string caption, Action<string, object> completion)

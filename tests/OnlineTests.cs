@@ -25,6 +25,13 @@ public class OnlineTests
 		Assert.Equal("300", Data.fbId);
 		Assert.Equal(new List<object> { "Bob" }, Get<FacebookUtil>("FacebookListener").friendNames.ToArray());
 		Assert.Contains("Facebook post: I have started playing", log.ToString());
+
+		// signed in, but the profile and friends requests fail: the login still finishes
+		Load("menu", "");
+		Get<LeaderboardManager>("LeaderboardManager").LoggedIn();
+		Frames(2);
+		Assert.True(Get<FacebookUtil>("FacebookListener").meAndFriendReady);
+		Assert.Contains("<HaveLogin>true</HaveLogin>", Saved);
 	}
 
 	// Cid plays song 4 and registers for push; Dee is a friend; 402 is a stranger with the best score
