@@ -58,14 +58,17 @@ public class LeaderboardManager : MonoBehaviour
 			menuManager.SetSelectPack();
 	}
 	
+	// only the latest request's answer is shown
 	public virtual void RequestWorldRank ()
 	{
+		StopAllCoroutines();
 		StartCoroutine_Auto(leaderboard.GetScores(menuManager.GetSongIndex(), null, new CallableMethod(new Action<bool>(ShowRanks))));
 	}
 	
 	// the friends and the player
 	public virtual void RequestFriendsRank ()
 	{
+		StopAllCoroutines();
 		List<string> friends = new List<string>();
 		foreach (string id in facebookUtil.friendIds)
 			friends.Add(id);
