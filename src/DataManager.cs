@@ -85,7 +85,7 @@ public class DataManager : MonoBehaviour {
 		}
 		else
 		{
-			IDictionary serializedPlayer = MiniJSONDecode.Json.Deserialize(data) as IDictionary; 
+			IDictionary serializedPlayer = MiniJSON.Json.Deserialize(data) as IDictionary; 
 			IList playerDatas = serializedPlayer["DataReturn"] as IList;
 			IDictionary playerData;
 			foreach (object playerDataObj in playerDatas)

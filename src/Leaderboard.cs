@@ -47,7 +47,7 @@ public class Leaderboard : MonoBehaviour {
 		}
 		else
 		{
-			IDictionary result = MiniJSONDecode.Json.Deserialize(w.text) as IDictionary;
+			IDictionary result = MiniJSON.Json.Deserialize(w.text) as IDictionary;
 			var rows = result["data"] as IList;
 			
 			foreach ( IDictionary row in rows) {

@@ -20,7 +20,7 @@ namespace Boo.Lang
 	}
 }
 
-namespace MiniJSONDecode
+namespace MiniJSON
 {
 	using System.Collections.Generic;
 	using System.Linq;
