@@ -2,9 +2,10 @@ using System;
 using System.Collections;
 using System.Xml;
 using UnityScript.Lang;
+using UnityEngine;
 
 [System.Serializable]
-public class Dance : UnityEngine.MonoBehaviour
+public class Dance : MonoBehaviour
 {
 	private float currentWeight;
 	private bool changeWeight;
@@ -55,7 +56,7 @@ public class Dance : UnityEngine.MonoBehaviour
 					ProcessInput();
 				}
 				UpdateAnim();
-				timer += UnityEngine.Time.deltaTime;
+				timer += Time.deltaTime;
 			}
 			else
 			{
@@ -63,7 +64,7 @@ public class Dance : UnityEngine.MonoBehaviour
 				{
 					KeepOnDancing(false);
 					endOfMusic = true;
-					StageInOut root = (StageInOut)UnityEngine.GameObject.Find("Logic").GetComponent("StageInOut");
+					StageInOut root = (StageInOut)GameObject.Find("Logic").GetComponent("StageInOut");
 					root.FadeOut();
 				}
 			}
@@ -77,13 +78,12 @@ public class Dance : UnityEngine.MonoBehaviour
 			return;
 		}
 		Poses p = (Poses)posesArray[0];
-		float poseID = p.poseID;
 		float poseTime = p.timePose;
-		GenerateAction m_GenerateAction = (GenerateAction)UnityEngine.GameObject.Find("Action Guide").GetComponent(typeof(GenerateAction));
-		float moveTime = m_GenerateAction.GetMoveTime();
+		GenerateAction generateAction = (GenerateAction)GameObject.Find("Action Guide").GetComponent(typeof(GenerateAction));
+		float moveTime = generateAction.GetMoveTime();
 		if (timer >= poseTime - moveTime + activeDelay)
 		{
-			m_GenerateAction.GenerateActionGuide((int)poseID);
+			generateAction.GenerateActionGuide(p.poseID);
 			releasedActionGuides.push(posesArray[0]);
 			posesArray.RemoveAt(0);
 		}
@@ -96,19 +96,18 @@ public class Dance : UnityEngine.MonoBehaviour
 			return;
 		}
 		Poses p = (Poses)releasedActionGuides[0];
-		float poseID = p.poseID;
 		float poseTime = p.timePose;
-		GenerateAction m_GenerateAction = (GenerateAction)UnityEngine.GameObject.Find("Action Guide").GetComponent(typeof(GenerateAction));
+		GenerateAction generateAction = (GenerateAction)GameObject.Find("Action Guide").GetComponent(typeof(GenerateAction));
 		if (timer >= poseTime - activeDelay)
 		{
-			if (activeTime >= timer - activeDelay && activeTime < timer + activeDelay && activeID == poseID)
+			if (activeTime >= timer - activeDelay && activeTime < timer + activeDelay && activeID == p.poseID)
 			{
 				doingCorrect = true;
 				KeepOnDancing(true);
-				ScoreManager.AddScoreByError(UnityEngine.Mathf.Abs(activeTime - timer));
+				ScoreManager.AddScoreByError(Mathf.Abs(activeTime - timer));
 				releasedActionGuides.RemoveAt(0);
-				m_GenerateAction.OnCorrectPoint();
-				m_GenerateAction.DestroyAction();
+				generateAction.OnCorrectPoint();
+				generateAction.DestroyAction();
 			}
 			else
 			{
@@ -118,8 +117,8 @@ public class Dance : UnityEngine.MonoBehaviour
 					KeepOnDancing(false);
 					ScoreManager.PlayerMiss();
 					releasedActionGuides.RemoveAt(0);
-					m_GenerateAction.OffCorrectPoint();
-					m_GenerateAction.DestroyAction();
+					generateAction.OffCorrectPoint();
+					generateAction.DestroyAction();
 				}
 			}
 		}
@@ -199,54 +198,54 @@ public class Dance : UnityEngine.MonoBehaviour
 
 	public virtual void ProcessInput()
 	{
-		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Alpha1) && !isActive)
+		if (Input.GetKeyDown(KeyCode.Alpha1) && !isActive)
 		{
 			ActiveInputID(1);
 		}
 		else
 		{
-			if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Alpha2) && !isActive)
+			if (Input.GetKeyDown(KeyCode.Alpha2) && !isActive)
 			{
 				ActiveInputID(2);
 			}
 			else
 			{
-				if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.UpArrow) && !isActive)
+				if (Input.GetKeyDown(KeyCode.UpArrow) && !isActive)
 				{
 					ActiveInputID(3);
 				}
 				else
 				{
-					if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.DownArrow) && !isActive)
+					if (Input.GetKeyDown(KeyCode.DownArrow) && !isActive)
 					{
 						ActiveInputID(4);
 					}
 					else
 					{
-						if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.LeftArrow) && !isActive)
+						if (Input.GetKeyDown(KeyCode.LeftArrow) && !isActive)
 						{
 							ActiveInputID(5);
 						}
 						else
 						{
-							if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.RightArrow) && !isActive)
+							if (Input.GetKeyDown(KeyCode.RightArrow) && !isActive)
 							{
 								ActiveInputID(6);
 							}
 							else
 							{
-								if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Alpha7) && !isActive)
+								if (Input.GetKeyDown(KeyCode.Alpha7) && !isActive)
 								{
-									UnityEngine.Time.timeScale = 0f;
-									UnityEngine.AudioSource audioPlayer = (UnityEngine.AudioSource)UnityEngine.GameObject.Find("Logic").GetComponent("AudioSource");
+									Time.timeScale = 0f;
+									AudioSource audioPlayer = (AudioSource)GameObject.Find("Logic").GetComponent("AudioSource");
 									audioPlayer.Pause();
 								}
 								else
 								{
-									if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Alpha8) && !isActive)
+									if (Input.GetKeyDown(KeyCode.Alpha8) && !isActive)
 									{
-										UnityEngine.Time.timeScale = 1f;
-										UnityEngine.AudioSource audioPlayer = (UnityEngine.AudioSource)UnityEngine.GameObject.Find("Logic").GetComponent("AudioSource");
+										Time.timeScale = 1f;
+										AudioSource audioPlayer = (AudioSource)GameObject.Find("Logic").GetComponent("AudioSource");
 										audioPlayer.Play();
 									}
 								}
@@ -260,9 +259,9 @@ public class Dance : UnityEngine.MonoBehaviour
 
 	public virtual void SetupAnims()
 	{
-		foreach (UnityEngine.AnimationState state in animation)
+		foreach (AnimationState state in animation)
 		{
-			state.wrapMode = UnityEngine.WrapMode.Loop;
+			state.wrapMode = WrapMode.Loop;
 			state.enabled = true;
 			state.weight = 0;
 		}
@@ -270,7 +269,7 @@ public class Dance : UnityEngine.MonoBehaviour
 
 	public virtual void ActiveInputID(int id)
 	{
-		ChangeByInput keyButton = (ChangeByInput)UnityEngine.GameObject.Find("Active Area").GetComponent(typeof(ChangeByInput));
+		ChangeByInput keyButton = (ChangeByInput)GameObject.Find("Active Area").GetComponent(typeof(ChangeByInput));
 		activeTime = timer;
 		activeID = id;
 		keyButton.ChangeTexture(id);
@@ -280,16 +279,16 @@ public class Dance : UnityEngine.MonoBehaviour
 
 	public virtual IEnumerator ResetActiveTime()
 	{
-		yield return new UnityEngine.WaitForSeconds(activeDelay);
+		yield return new WaitForSeconds(activeDelay);
 		activeID = -1;
-		ChangeByInput keyButton = (ChangeByInput)UnityEngine.GameObject.Find("Active Area").GetComponent(typeof(ChangeByInput));
+		ChangeByInput keyButton = (ChangeByInput)GameObject.Find("Active Area").GetComponent(typeof(ChangeByInput));
 		keyButton.ChangeTexture(0);
 		isActive = false;
 	}
 
 	public virtual void LoadDataFromXML(string fileName)
 	{
-		UnityEngine.TextAsset txtasset = (UnityEngine.TextAsset)UnityEngine.Resources.Load(fileName);
+		TextAsset txtasset = (TextAsset)Resources.Load(fileName);
 		XmlDocument xmldoc = new XmlDocument();
 		xmldoc.LoadXml(txtasset.text);
 		XmlNodeList xmlnode = xmldoc.SelectNodes("Music");
@@ -304,11 +303,11 @@ public class Dance : UnityEngine.MonoBehaviour
 						Poses animPose = new Poses();
 						foreach (XmlNode poseid in pose.SelectNodes("PoseID"))
 						{
-							animPose.poseID = System.Convert.ToInt32(poseid.InnerText);
+							animPose.poseID = Convert.ToInt32(poseid.InnerText);
 						}
 						foreach (XmlNode posetime in pose.SelectNodes("TimePose"))
 						{
-							animPose.timePose = System.Convert.ToSingle(posetime.InnerText);
+							animPose.timePose = Convert.ToSingle(posetime.InnerText);
 						}
 						posesArray.Add(animPose);
 					}
@@ -322,11 +321,11 @@ public class Dance : UnityEngine.MonoBehaviour
 					Animations animAnimation = new Animations();
 					foreach (XmlNode id in animation.SelectNodes("AnimationID"))
 					{
-						animAnimation.animationID = System.Convert.ToInt32(id.InnerText);
+						animAnimation.animationID = Convert.ToInt32(id.InnerText);
 					}
 					foreach (XmlNode time in animation.SelectNodes("AnimationTime"))
 					{
-						animAnimation.animationTime = System.Convert.ToSingle(time.InnerText);
+						animAnimation.animationTime = Convert.ToSingle(time.InnerText);
 					}
 					animationsArray.Add(animAnimation);
 				}
@@ -339,13 +338,13 @@ public class Dance : UnityEngine.MonoBehaviour
 					{
 						foreach (XmlNode name in time2.SelectNodes("MusicName"))
 						{
-							MusicList ml = (MusicList)UnityEngine.GameObject.Find("Logic").GetComponent(typeof(MusicList));
+							MusicList ml = (MusicList)GameObject.Find("Logic").GetComponent(typeof(MusicList));
 							ml.PlaySong(name.InnerText);
 						}
 					}
 					foreach (XmlNode second in time2.SelectNodes("Second"))
 					{
-						musicLength = System.Convert.ToInt32(second.InnerText);
+						musicLength = Convert.ToInt32(second.InnerText);
 					}
 				}
 			}
