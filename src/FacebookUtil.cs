@@ -28,7 +28,7 @@ public class FacebookUtil : MonoBehaviour {
 	private Boo.Lang.ICallable purchaseFailed;
 	private Boo.Lang.ICallable meAndFriendCallback;
 	
-	//SceenShot
+	//Screenshot
 	private string screenshotFilename = "capture.png";
 	
 	//awake
@@ -183,8 +183,8 @@ public class FacebookUtil : MonoBehaviour {
 	
 	//Login
 	private void LoggedInSucceeded() {   
-		FacebookManager.reauthorizationSucceededEvent += ReAuthorizeationSucceeded;
-		FacebookManager.reauthorizationFailedEvent += ReAuthorizeationFailed;
+		FacebookManager.reauthorizationSucceededEvent += ReauthorizationSucceeded;
+		FacebookManager.reauthorizationFailedEvent += ReauthorizationFailed;
 		FacebookManager.sessionOpenedEvent -= LoggedInSucceeded;  
 		FacebookManager.loginFailedEvent -= LoggedInFailed;
 		FacebookAndroid.reauthorizeWithPublishPermissions(WRITE_PERMISSION, FacebookSessionDefaultAudience.EVERYONE);
@@ -197,16 +197,16 @@ public class FacebookUtil : MonoBehaviour {
     }
     
     // permission succeeded
-    private void ReAuthorizeationSucceeded () {
-		FacebookManager.reauthorizationSucceededEvent -= ReAuthorizeationSucceeded;
-		FacebookManager.reauthorizationFailedEvent -= ReAuthorizeationFailed;
+    private void ReauthorizationSucceeded () {
+		FacebookManager.reauthorizationSucceededEvent -= ReauthorizationSucceeded;
+		FacebookManager.reauthorizationFailedEvent -= ReauthorizationFailed;
    		PlayerPrefs.SetInt("LogInFB", 1);
    		callBackSucceeded.Call(new object[0]);
 	}
 	
-	private void ReAuthorizeationFailed (string error) {
-		FacebookManager.reauthorizationSucceededEvent -= ReAuthorizeationSucceeded;
-		FacebookManager.reauthorizationFailedEvent -= ReAuthorizeationFailed;
+	private void ReauthorizationFailed (string error) {
+		FacebookManager.reauthorizationSucceededEvent -= ReauthorizationSucceeded;
+		FacebookManager.reauthorizationFailedEvent -= ReauthorizationFailed;
    		callBackFailed.Call(new object[] { error });
 	}
 	
