@@ -26,14 +26,12 @@ public class DataManager : MonoBehaviour {
 	}
 	
 	public virtual void  LoadConfig() {
-		System.String xmlPath;
-		xmlPath = ReadConfig("MusicConfig.xml");
+		string xmlPath = ReadConfig("MusicConfig.xml");
 		musicConfig.Init(xmlPath);
 	}
 	
 	public virtual  void  LoadProfile() {
-		System.String xmlPath;
-		xmlPath = ReadProfile("PlayerProfile.xml");
+		string xmlPath = ReadProfile("PlayerProfile.xml");
 		player.Init(xmlPath);
 	}
 	
@@ -42,8 +40,7 @@ public class DataManager : MonoBehaviour {
 		{
 			Directory.CreateDirectory(dataPath);
 		}
-		StreamWriter sr = null;
-		sr = new StreamWriter(Path.Combine(dataPath, "PlayerProfile.xml"));
+		StreamWriter sr = new StreamWriter(Path.Combine(dataPath, "PlayerProfile.xml"));
 		sr.Write(player.GetXML());
 		sr.Close();
 	}
@@ -60,22 +57,22 @@ public class DataManager : MonoBehaviour {
 		}
 	}
 	
-	public virtual void  SaveProfileHandler(System.String data) {
+	public virtual void  SaveProfileHandler(string data) {
 		debugMsg = data;
 	}
 	
-	public virtual void  AddPlayerHandler(System.String data) {
+	public virtual void  AddPlayerHandler(string data) {
 		debugMsg = data;
 		SaveProfile();
 	}
 	
-	public virtual void  DeletePlayerHandler(System.String data) {
+	public virtual void  DeletePlayerHandler(string data) {
 		debugMsg = data;
 		LoadProfile();
 	}
 	
-	public virtual void  LoadProfileHandler(System.String data) {
-		System.String xmlPath;
+	public virtual void  LoadProfileHandler(string data) {
+		string xmlPath;
 		if (data == "null")
 		{
 			xmlPath = ReadProfile("PlayerProfile.xml");
@@ -98,12 +95,12 @@ public class DataManager : MonoBehaviour {
 	}
 	
 	// 3 DataAccess Methods
-	public virtual System.String ReadProfile(System.String fileName) {
-		System.String result;
+	public virtual string ReadProfile(string fileName) {
+		string result;
 		if (File.Exists(Path.Combine(dataPath, fileName)))
 		{
 			StreamReader sr = new StreamReader(Path.Combine(dataPath, fileName));
-			System.String fileData = sr.ReadToEnd();
+			string fileData = sr.ReadToEnd();
 			sr.Close();
 			result = fileData;
 		}
@@ -116,7 +113,7 @@ public class DataManager : MonoBehaviour {
 		return result;
 	}
 	
-	public virtual System.String ReadConfig(System.String fileName) {
+	public virtual string ReadConfig(string fileName) {
 		string orgFileName = fileName.Substring(0, fileName.LastIndexOf("."));
 		TextAsset textAsset = Resources.Load("Config/" + orgFileName) as TextAsset;
 		return textAsset.text;

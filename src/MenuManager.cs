@@ -63,8 +63,8 @@ public class MenuManager : MonoBehaviour
 		blackscreen.color = startColor;
 		loginLabel.text = "Login to see the leaderboard\nand get set 2 for free";
 		
-		dataManager = (((DataManager)(GameObject.Find("DatabaseListener")).GetComponent(typeof(DataManager))));
-		leaderboardManager = (((LeaderboardManager)(GameObject.Find("LeaderboardManager")).GetComponent(typeof(LeaderboardManager))));
+		dataManager = (DataManager)GameObject.Find("DatabaseListener").GetComponent(typeof(DataManager));
+		leaderboardManager = (LeaderboardManager)GameObject.Find("LeaderboardManager").GetComponent(typeof(LeaderboardManager));
 		
 		dataManager.LoadConfig();
 		dataManager.LoadProfile();
@@ -99,24 +99,24 @@ public class MenuManager : MonoBehaviour
 		else
 			fadeOut = false;
 		
-		songName.text = string.Empty + dataManager.musicConfig.music[((int)((selectedSet * 3) + selectedSong))].Name;
+		songName.text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + selectedSong].Name;
 		
-		songGenre.text = "Genre\n" + dataManager.musicConfig.music[((int)((selectedSet * 3) + selectedSong))].Genre;
+		songGenre.text = "Genre\n" + dataManager.musicConfig.music[selectedSet * 3 + selectedSong].Genre;
 		
-		songBPM.text = "BPM\n" + dataManager.musicConfig.music[((int)((selectedSet * 3) + selectedSong))].BPM;
+		songBPM.text = "BPM\n" + dataManager.musicConfig.music[selectedSet * 3 + selectedSong].BPM;
 		
 		songTabName[0].text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + 0].ShortName;
 		songTabName[1].text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + 1].ShortName;
 		songTabName[2].text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + 2].ShortName;
 		
 		
-		songScore.text = "Score\n" + dataManager.player.songList[((int)((selectedSet * 3) + selectedSong))].Score;
-		songRank.spriteName = rank[((int)dataManager.player.songList[((int)((selectedSet * 3) + selectedSong))].Star)];
+		songScore.text = "Score\n" + dataManager.player.songList[selectedSet * 3 + selectedSong].Score;
+		songRank.spriteName = rank[dataManager.player.songList[selectedSet * 3 + selectedSong].Star];
 	}
 	
 	public virtual int GetSongIndex ()
 	{
-		return ((selectedSet * 3) + selectedSong);
+		return selectedSet * 3 + selectedSong;
 	}
 	
 	public virtual void SelectSong1 ()
@@ -187,24 +187,19 @@ public class MenuManager : MonoBehaviour
 	
 	public virtual void SetSpriteSong ()
 	{
-		int i = 0;
-		for (i = 0; i < song.Length; i++)
+		for (int i = 0; i < song.Length; i++)
 		{
-			{
-			var _switch1 = (song[i]);
-			if (_switch1 == (0))
+			if (song[i] == 0)
 			{
 				songTab[i].spriteName = "songbox-bg-1";
 			}
-			else if (_switch1 == (1))
+			else if (song[i] == 1)
 			{
 				songTab[i].spriteName = "songbox-bg-0";
 			}
 			else
 			{
 				songTab[i].spriteName = "songbox-bg-1";
-			}
-			
 			}
 		}
 	}
@@ -404,38 +399,34 @@ public class MenuManager : MonoBehaviour
 	{
 		fadeOut = true;
 		
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1f);
 		
 		
 		AdManager.ShowAd();
 		StopAllCoroutines();
 		
-		ScoreManager.playingMusicID = ((int)((selectedSet * 3) + selectedSong));
+		ScoreManager.playingMusicID = selectedSet * 3 + selectedSong;
 		
-		Application.LoadLevel("stage" + ((int)((selectedSet * 3) + selectedSong + 1)));
+		Application.LoadLevel("stage" + (selectedSet * 3 + selectedSong + 1));
 	}
 	
 	public virtual void SetSelectPack ()
 	{
-		{
-		var _switch2 = (selectedSet);
-		if (_switch2 == (0))
+		if (selectedSet == 0)
 		{
 			SelectPack1();
 		}
-		else if (_switch2 == (1))
+		else if (selectedSet == 1)
 		{
 			SelectPack2();
 		}
-		else if (_switch2 == (2))
+		else if (selectedSet == 2)
 		{
 			SelectPack3();
 		}
 		else
 		{
 			SelectPack1();
-		}
-		
 		}
 	}
 }

@@ -15,8 +15,7 @@ public class PushManager : MonoBehaviour {
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject unityActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		
-		AndroidJavaClass pluginClass;
-		pluginClass = new AndroidJavaClass("th.co.dralano.push.MainActivity");
+		AndroidJavaClass pluginClass = new AndroidJavaClass("th.co.dralano.push.MainActivity");
 		pluginClass.SetStatic("gameObjectName", gameObject.name);
 		pluginClass.CallStatic("enablePush", unityActivity);
 	}

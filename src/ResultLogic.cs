@@ -19,9 +19,9 @@ public class ResultLogic : MonoBehaviour {
 	public AudioClip cheer4;
 	public AudioClip cheer5;
 	public AudioClip ping;
-	private float timer = (float)(0);
-	private int step = (int)(0);
-	private float popStarPosX = (float)(0.8);
+	private float timer = 0f;
+	private int step = 0;
+	private float popStarPosX = 0.8f;
 	private GUITexture rankComp;
 	private GUITexture menuComp;
 	private ChangeToScene menuChangeScene;
@@ -32,19 +32,19 @@ public class ResultLogic : MonoBehaviour {
 	private StatManager sm;
 	
 	public virtual void  Start() {
-		dm = ((DataManager)(GameObject.Find(((System.String)"DatabaseListener")).GetComponent(typeof(DataManager))) );
-		fu = ((FacebookUtil)(GameObject.Find(((System.String)"FacebookListener")).GetComponent(typeof(FacebookUtil))) );
-		sm = ((StatManager)(GameObject.Find(((System.String)"AdListener")).GetComponent(typeof(StatManager))) );
+		dm = (DataManager)GameObject.Find("DatabaseListener").GetComponent(typeof(DataManager));
+		fu = (FacebookUtil)GameObject.Find("FacebookListener").GetComponent(typeof(FacebookUtil));
+		sm = (StatManager)GameObject.Find("AdListener").GetComponent(typeof(StatManager));
 		sm.EndSession();
 		AdManager.HideAd();
-		iTween.MoveTo(boardObj, iTween .Hash(new object[]{"position", new Vector3((float)(0.45), (float)(0.05), (float)(0)), "time", (int)(1), "easetype", "easeOutQuad"}));
-		iTween.FadeTo(rankObj, iTween .Hash(new object[]{"alpha", (int)(1), "time", (int)(3), "easetype", "easeOutQuad", "delay", (int)(1)}));
-		rankComp = ((GUITexture)(rankObj.GetComponent(((System.String)"GUITexture"))) );
-		menuComp = ((GUITexture)(menuBtn.GetComponent(((System.String)"GUITexture"))) );
-		menuChangeScene = ((ChangeToScene)(menuBtn.GetComponent(((System.String)"ChangeToScene"))) );
+		iTween.MoveTo(boardObj, iTween.Hash("position", new Vector3(0.45f, 0.05f, 0f), "time", 1, "easetype", "easeOutQuad"));
+		iTween.FadeTo(rankObj, iTween.Hash("alpha", 1, "time", 3, "easetype", "easeOutQuad", "delay", 1));
+		rankComp = (GUITexture)rankObj.GetComponent("GUITexture");
+		menuComp = (GUITexture)menuBtn.GetComponent("GUITexture");
+		menuChangeScene = (ChangeToScene)menuBtn.GetComponent("ChangeToScene");
 		if (dm.player.HaveBuySet2 == "false" || dm.player.HaveBuySet3 == "false")
 		{
-			LoadScreen loadScreen = ((LoadScreen)(GameObject.Find("MenuButton").GetComponent("LoadScreen")) );
+			LoadScreen loadScreen = (LoadScreen)GameObject.Find("MenuButton").GetComponent("LoadScreen");
 			loadScreen.nextScene = "ads";
 		}
 		rank = ScoreManager.CheckRank(ScoreManager.totalScore, ScoreManager.GetMaxScore());
@@ -75,17 +75,13 @@ public class ResultLogic : MonoBehaviour {
 	}
 	
 	public virtual void  ReportToGameCenter() {
-		int i;
-		int totalScore;
-		i = 0;
-		totalScore = 0;
-		for (;i<9;i++)
+		int totalScore = 0;
+		for (int i = 0; i < 9; i++)
 		{
 			totalScore += dm.player.songList[i].Score;
 		}
 		int star5c = 0;
-		i = 0;
-		for (;i<9;i++)
+		for (int i = 0; i < 9; i++)
 		{
 			if (dm.player.songList[i].Star == 5)
 			{
@@ -102,8 +98,7 @@ public class ResultLogic : MonoBehaviour {
 			dm.player.HaveBuySet3 = "true";
 			dm.SaveProfile();
 		}
-		string achievementCode;
-		achievementCode = "th.co.dralano.gesturedance.thefirststep";
+		string achievementCode = "th.co.dralano.gesturedance.thefirststep";
 		if (dm.player.TotalPlay == 1
 			&& !dm.player.achieveList.Contains(achievementCode))
 		{
@@ -142,42 +137,42 @@ public class ResultLogic : MonoBehaviour {
 	}
 	
 	public virtual void  Update() {
-		if (timer > (float)1 && step == (int)(0))
+		if (timer > 1f && step == 0)
 		{
-			Object.Instantiate(popStar, new Vector3(popStarPosX, (float)(0.47), (float)(2)), Quaternion.identity);
+			Object.Instantiate(popStar, new Vector3(popStarPosX, 0.47f, 2f), Quaternion.identity);
 			GameObject obj = GameObject.Find("HitText");
-			GUIText comp = ((GUIText)(obj.GetComponent(((System.String)"GUIText"))) );
-			obj.transform.position = new Vector3((float)(0.8), (float)(0.46), (float)(1));
+			GUIText comp = (GUIText)obj.GetComponent("GUIText");
+			obj.transform.position = new Vector3(0.8f, 0.46f, 1f);
 			comp.text = ScoreManager.hitCount.ToString();
 			comp.enabled = true;
 			step++;
 		}
-		else if (timer > (float)2 && step == (int)(1))
+		else if (timer > 2f && step == 1)
 		{
-			Object.Instantiate(popStar, new Vector3(popStarPosX, (float)(0.37), (float)(2)), Quaternion.identity);
+			Object.Instantiate(popStar, new Vector3(popStarPosX, 0.37f, 2f), Quaternion.identity);
 			GameObject obj = GameObject.Find("MissText");
-			GUIText comp = ((GUIText)(obj.GetComponent(((System.String)"GUIText"))) );
-			obj.transform.position = new Vector3((float)(0.8), (float)(0.37), (float)(1));
+			GUIText comp = (GUIText)obj.GetComponent("GUIText");
+			obj.transform.position = new Vector3(0.8f, 0.37f, 1f);
 			comp.text = ScoreManager.missCount.ToString();
 			comp.enabled = true;
 			step++;
 		}
-		else if (timer > (float)3 && step == (int)(2))
+		else if (timer > 3f && step == 2)
 		{
-			Object.Instantiate(popStar, new Vector3(popStarPosX, (float)(0.27), (float)(2)), Quaternion.identity);
+			Object.Instantiate(popStar, new Vector3(popStarPosX, 0.27f, 2f), Quaternion.identity);
 			GameObject obj = GameObject.Find("ComboText");
-			GUIText comp = ((GUIText)(obj.GetComponent(((System.String)"GUIText"))) );
-			obj.transform.position = new Vector3((float)(0.8), (float)(0.28), (float)(1));
+			GUIText comp = (GUIText)obj.GetComponent("GUIText");
+			obj.transform.position = new Vector3(0.8f, 0.28f, 1f);
 			comp.text = ScoreManager.maxCombo.ToString();
 			comp.enabled = true;
 			step++;
 		}
-		else if (timer > (float)4 && step == (int)(3))
+		else if (timer > 4f && step == 3)
 		{
-			Object.Instantiate(popStar, new Vector3(popStarPosX, (float)(0.18), (float)(2)), Quaternion.identity);
+			Object.Instantiate(popStar, new Vector3(popStarPosX, 0.18f, 2f), Quaternion.identity);
 			GameObject obj = GameObject.Find("ScoreText");
-			GUIText comp = ((GUIText)(obj.GetComponent(((System.String)"GUIText"))) );
-			obj.transform.position = new Vector3((float)(0.8), (float)(0.19), (float)(1));
+			GUIText comp = (GUIText)obj.GetComponent("GUIText");
+			obj.transform.position = new Vector3(0.8f, 0.19f, 1f);
 			comp.text = ScoreManager.totalScore.ToString();
 			comp.enabled = true;
 			if (rank == 0)
@@ -188,7 +183,7 @@ public class ResultLogic : MonoBehaviour {
 			}
 			step++;
 		}
-		else if (timer > (float)5 && step == (int)(4) && showMoreStar)
+		else if (timer > 5f && step == 4 && showMoreStar)
 		{
 			if (rank == 1)
 			{
@@ -200,7 +195,7 @@ public class ResultLogic : MonoBehaviour {
 			this.audio.PlayOneShot(ping);
 			step++;
 		}
-		else if (timer > (float)6 && step == (int)(5) && showMoreStar)
+		else if (timer > 6f && step == 5 && showMoreStar)
 		{
 			if (rank == 2)
 			{
@@ -212,7 +207,7 @@ public class ResultLogic : MonoBehaviour {
 			this.audio.PlayOneShot(ping);
 			step++;
 		}
-		else if (timer > (float)7 && step == (int)(6) && showMoreStar)
+		else if (timer > 7f && step == 6 && showMoreStar)
 		{
 			if (rank == 3)
 			{
@@ -224,7 +219,7 @@ public class ResultLogic : MonoBehaviour {
 			this.audio.PlayOneShot(ping);
 			step++;
 		}
-		else if (timer > (float)8 && step == (int)(7) && showMoreStar)
+		else if (timer > 8f && step == 7 && showMoreStar)
 		{
 			if (rank == 4)
 			{
@@ -236,7 +231,7 @@ public class ResultLogic : MonoBehaviour {
 			this.audio.PlayOneShot(ping);
 			step++;
 		}
-		else if (timer > (float)9 && step == (int)(8) && showMoreStar)
+		else if (timer > 9f && step == 8 && showMoreStar)
 		{
 			ActiveMenuButton();
 			this.audio.PlayOneShot(cheer5);
