@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class BannerPopup : MonoBehaviour {
 
-	private float timer = (float)0;
+	private float timer = 0f;
 	private bool isShowing = false;
 
 	public virtual void  Show() {

@@ -23,7 +23,7 @@ public class LocalizeData
 	public virtual void Init(string xml) {
          XmlSerializer s = new XmlSerializer(typeof(LocalizeData));
          TextReader reader = new StringReader(xml);
-         LocalizeData data = (LocalizeData)s.Deserialize(reader) as LocalizeData;
+         LocalizeData data = (LocalizeData)s.Deserialize(reader);
          UpdateForType(typeof(LocalizeData), data, this);
     }
 	

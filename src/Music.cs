@@ -23,7 +23,7 @@ public class MusicConfig
 	public virtual void Init(string xml) {
          XmlSerializer s = new XmlSerializer(typeof(MusicConfig));
          TextReader reader = new StringReader(xml);
-         MusicConfig data = (MusicConfig)s.Deserialize(reader) as MusicConfig;
+         MusicConfig data = (MusicConfig)s.Deserialize(reader);
          UpdateForType(typeof(MusicConfig), data, this);
     }
 	

@@ -37,7 +37,7 @@ public class PlayerProfile
 	public virtual void Init(string xml) {
          XmlSerializer s = new XmlSerializer(typeof(PlayerProfile));
          TextReader reader = new StringReader(xml);
-         PlayerProfile data = (PlayerProfile)s.Deserialize(reader) as PlayerProfile;
+         PlayerProfile data = (PlayerProfile)s.Deserialize(reader);
          UpdateForType(typeof(PlayerProfile), data, this);
     }
 	

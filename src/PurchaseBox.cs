@@ -13,15 +13,15 @@ public class PurchaseBox : MonoBehaviour
 	public virtual void MakePayment (string id)
 	{
 		productId = id;
-		FacebookUtil fu = ((FacebookUtil)(GameObject.Find("FacebookListener")).GetComponent(typeof(FacebookUtil)));
+		FacebookUtil fu = (FacebookUtil)GameObject.Find("FacebookListener").GetComponent(typeof(FacebookUtil));
 		fu.PurchaseItem(id, new CallableMethod(new Action(PaymentSucceeded)), new CallableMethod(new Action<string>(PaymentFailed)));
 	}
 	
 	// MenuManager.productID lists set 2, set 3 and the ad removal
 	public virtual void PaymentSucceeded ()
 	{
-		MenuManager menu = ((MenuManager)(GameObject.Find("MenuManager")).GetComponent(typeof(MenuManager)));
-		DataManager dm = ((DataManager)(GameObject.Find("DatabaseListener")).GetComponent(typeof(DataManager)));
+		MenuManager menu = (MenuManager)GameObject.Find("MenuManager").GetComponent(typeof(MenuManager));
+		DataManager dm = (DataManager)GameObject.Find("DatabaseListener").GetComponent(typeof(DataManager));
 		int product = Array.IndexOf(menu.productID, productId);
 		if (product == 0)
 			dm.player.HaveBuySet2 = "true";

@@ -25,24 +25,24 @@ public class PurchaseBtn : MonoBehaviour
 		
 		if (hitTest)
 		{
-			PurchaseBox purchaseBox = ((PurchaseBox)(GameObject.Find("PurchaseBox")).GetComponent("PurchaseBox"));
+			PurchaseBox purchaseBox = (PurchaseBox)GameObject.Find("PurchaseBox").GetComponent("PurchaseBox");
 			purchaseBox.MakePayment(id);
 		}
 	}
 	
 	public virtual void SetInfo (string _id, string _title, string _desc, float _price)
 	{
-		GameObject me = ((Component)transform.root).gameObject;
+		GameObject me = transform.root.gameObject;
 		
-		GUIText mtitle = ((GUIText)(GameObject.Find(me.name + "/ProductTitle")).GetComponent("GUIText"));
-		GUIText mdesc = ((GUIText)(GameObject.Find(me.name + "/ProductDesc")).GetComponent("GUIText"));
-		GUIText mprice = ((GUIText)(GameObject.Find(me.name + "/ProductPrice")).GetComponent("GUIText"));
+		GUIText mtitle = (GUIText)GameObject.Find(me.name + "/ProductTitle").GetComponent("GUIText");
+		GUIText mdesc = (GUIText)GameObject.Find(me.name + "/ProductDesc").GetComponent("GUIText");
+		GUIText mprice = (GUIText)GameObject.Find(me.name + "/ProductPrice").GetComponent("GUIText");
 		
-		char[] delimiters = ("|").ToCharArray();
-		var split = ((UnityScript.Lang.Array)(_desc.Split(delimiters)));
+		char[] delimiters = "|".ToCharArray();
+		string[] split = _desc.Split(delimiters);
 		mdesc.text = string.Empty;
 		int i;
-		for (i = 0; i < split.length; i++)
+		for (i = 0; i < split.Length; i++)
 			mdesc.text = mdesc.text + split[i] + "\n";
 		
 		id = _id;

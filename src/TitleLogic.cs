@@ -11,7 +11,7 @@ public class TitleLogic : MonoBehaviour {
 	public GameObject marker3;
 	public GameObject marker4;
 	public GameObject lookAtTarget;
-	private float timer = (float)(0);
+	private float timer = 0f;
 	private float startCameraTime;
 	private bool haveFlashed = false;
 	private bool haveZoomed = false;
@@ -24,7 +24,7 @@ public class TitleLogic : MonoBehaviour {
 	
 	public virtual void  Start() {
 		AdManager.Init();
-		sm = ((StatManager)(GameObject.Find(((System.String)"AdListener")).GetComponent(typeof(StatManager))) );
+		sm = (StatManager)GameObject.Find("AdListener").GetComponent(typeof(StatManager));
 		sm.StartSession();
 	}
 	
@@ -42,21 +42,21 @@ public class TitleLogic : MonoBehaviour {
 			if (!haveZoomed)
 			{
 				Camera.mainCamera.transform.position = marker3.transform.position;
-				iTween.MoveTo(GameObject.Find("Main Camera"), iTween .Hash(new object[]{"position", marker4.transform.position, "time", (int)(2), "easetype", "easeOutQuad"}));
+				iTween.MoveTo(GameObject.Find("Main Camera"), iTween.Hash("position", marker4.transform.position, "time", 2, "easetype", "easeOutQuad"));
 				haveZoomed = true;
 			}
 		}
 		else if (Time.time - startCameraTime < 5.5f)
 		{
-			ScoreManager.correctCount = (int)(5);
+			ScoreManager.correctCount = 5;
 			if (!haveFlashed)
 			{
-				iTween.FadeTo(flashObj, iTween .Hash(new object[]{"alpha", (int)(1), "time", (float)(0.5), "easetype", "easeOutQuad"}));
-				iTween.FadeTo(flashObj, iTween .Hash(new object[]{"alpha", (int)(0), "time", (float)(0.5), "easetype", "easeOutQuad", "delay", (float)(0.5)}));
-				iTween.FadeTo(menuObj, iTween .Hash(new object[]{"alpha", (int)(1), "time", (float)(0.5), "easetype", "easeOutQuad", "delay", (float)(0.5)}));
-				iTween.FadeTo(startObj, iTween .Hash(new object[]{"alpha", (int)(1), "time", (float)(0.5), "easetype", "easeOutQuad", "delay", (float)(0.5)}));
-				ChangeToScene changeTS = ((ChangeToScene)(GameObject.Find("StartBtn").GetComponent("ChangeToScene")) );
-				ButtonBehavior btnBehavior = ((ButtonBehavior)(GameObject.Find("StartBtn").GetComponent("ButtonBehavior")) );
+				iTween.FadeTo(flashObj, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", "easeOutQuad"));
+				iTween.FadeTo(flashObj, iTween.Hash("alpha", 0, "time", 0.5f, "easetype", "easeOutQuad", "delay", 0.5f));
+				iTween.FadeTo(menuObj, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", "easeOutQuad", "delay", 0.5f));
+				iTween.FadeTo(startObj, iTween.Hash("alpha", 1, "time", 0.5f, "easetype", "easeOutQuad", "delay", 0.5f));
+				ChangeToScene changeTS = (ChangeToScene)GameObject.Find("StartBtn").GetComponent("ChangeToScene");
+				ButtonBehavior btnBehavior = (ButtonBehavior)GameObject.Find("StartBtn").GetComponent("ButtonBehavior");
 				changeTS.enabled = true;
 				btnBehavior.enabled = true;
 				haveFlashed = true;

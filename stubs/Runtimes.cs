@@ -7,7 +7,6 @@ namespace UnityScript.Lang
 	{
 		public int length { get { return Count; } }
 		public void push(object value) { Add(value); }
-		public static implicit operator Array(object[] items) { Array a = new Array(); a.AddRange(items); return a; }
 	}
 }
 
