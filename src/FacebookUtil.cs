@@ -127,9 +127,9 @@ public class FacebookUtil : MonoBehaviour {
 		}
 	}
 	
-	public virtual void PurchaseItem(string itemId, Boo.Lang.ICallable succeededCallback, object failedCallback){
+	public virtual void PurchaseItem(string itemId, Boo.Lang.ICallable succeededCallback, Boo.Lang.ICallable failedCallback){
 		purchaseSucceeded = succeededCallback;
-		purchaseFailed = (Boo.Lang.ICallable)failedCallback;
+		purchaseFailed = failedCallback;
 		Billing.purchase(gameObject.name, itemId);
 	}
 	
