@@ -99,19 +99,19 @@ public class MenuManager : MonoBehaviour
 		else
 			fadeOut = false;
 		
-		songName.text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + selectedSong].Name;
+		songName.text = string.Empty + dataManager.musicConfig.music[GetSongIndex()].Name;
 		
-		songGenre.text = "Genre\n" + dataManager.musicConfig.music[selectedSet * 3 + selectedSong].Genre;
+		songGenre.text = "Genre\n" + dataManager.musicConfig.music[GetSongIndex()].Genre;
 		
-		songBPM.text = "BPM\n" + dataManager.musicConfig.music[selectedSet * 3 + selectedSong].BPM;
+		songBPM.text = "BPM\n" + dataManager.musicConfig.music[GetSongIndex()].BPM;
 		
 		songTabName[0].text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + 0].ShortName;
 		songTabName[1].text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + 1].ShortName;
 		songTabName[2].text = string.Empty + dataManager.musicConfig.music[selectedSet * 3 + 2].ShortName;
 		
 		
-		songScore.text = "Score\n" + dataManager.player.songList[selectedSet * 3 + selectedSong].Score;
-		songRank.spriteName = rank[dataManager.player.songList[selectedSet * 3 + selectedSong].Star];
+		songScore.text = "Score\n" + dataManager.player.songList[GetSongIndex()].Score;
+		songRank.spriteName = rank[dataManager.player.songList[GetSongIndex()].Star];
 	}
 	
 	public virtual int GetSongIndex ()
@@ -405,9 +405,9 @@ public class MenuManager : MonoBehaviour
 		AdManager.ShowAd();
 		StopAllCoroutines();
 		
-		ScoreManager.playingMusicID = selectedSet * 3 + selectedSong;
+		ScoreManager.playingMusicID = GetSongIndex();
 		
-		Application.LoadLevel("stage" + (selectedSet * 3 + selectedSong + 1));
+		Application.LoadLevel("stage" + (GetSongIndex() + 1));
 	}
 	
 	public virtual void SetSelectPack ()
